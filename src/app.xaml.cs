@@ -35,7 +35,7 @@ namespace VRemote_Client
         public static Info Info { get; set; }
 
         public static List<ImpressoraClass> impressoraLista = new List<ImpressoraClass>();
-        private static readonly string pathOnlineToken = @"C:\AlraVik\Sessões Remotas\auth.txt";
+        internal static readonly string pathOnlineToken = @"C:\AlraVik\Sessões Remotas\auth.txt";
 
         protected override async void OnStartup(StartupEventArgs eArgs)
         {
@@ -340,7 +340,7 @@ namespace VRemote_Client
                                     {
                                         // iTextSharp applies a page size on the next NewPage, so
                                         // the size must be set before it.
-                                        doc.SetPageSize(reader.GetPageSize(p));
+                                        doc.SetPageSize(reader.GetPageSizeWithRotation(p));
                                         doc.NewPage();
                                         iTextSharp.text.pdf.PdfContentByte content = pdfWriter.DirectContent;
                                         iTextSharp.text.pdf.PdfImportedPage page = pdfWriter.GetImportedPage(reader, p);

@@ -206,4 +206,10 @@ namespace VRemote_Client.Classes
 
         void SetPath([MarshalAs(UnmanagedType.LPWStr)] string pszFile);
     }
+
+    [ComImport]
+    [Guid("00021401-0000-0000-C000-000000000046")]
+    internal class ShellLink
+    {
+    }
 }

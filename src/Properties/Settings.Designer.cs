@@ -12,5 +12,23 @@ namespace VRemote_Client.Properties {
                 return defaultInstance;
             }
         }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://localhost:5000/")]
+        public string UrlApi {
+            get {
+                return ((string)(this["UrlApi"]));
+            }
+        }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://localhost:9200/vremote_client/")]
+        public string UrlElastic {
+            get {
+                return ((string)(this["UrlElastic"]));
+            }
+        }
     }
 }
