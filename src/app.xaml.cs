@@ -88,7 +88,7 @@ namespace VRemote_Client
                     }
                     else
                     {
-                        MessageBox.Show($"Erro no login:\n{response.Content}", "Erro, contate o suporte", MessageBoxButton.OK, MessageBoxImage.Error);
+                        MessageBox.Show($"Erro no login:\n{await response.Content.ReadAsStringAsync()}", "Erro, contate o suporte", MessageBoxButton.OK, MessageBoxImage.Error);
                         Current.Shutdown();
                     }
                 }
@@ -136,7 +136,9 @@ namespace VRemote_Client
             }
             else
             {
-                if (await CriarRDP())
+                // The continuation leaves the UI thread, so the endless polling loop below does not
+                // block it.
+                if (await CriarRDP().ConfigureAwait(false))
                 {
                     Thread t = new(new ThreadStart(HelperClass.VerificarInternet));
                     t.Start();
@@ -167,6 +169,10 @@ namespace VRemote_Client
                                                 {
                                                     Directory.CreateDirectory(@"C:\AlraVik\Sessões Remotas\" + Info.Cliente + @"\impressos\" + impressora.Nome + @"\erro\");
                                                 }
+                                                if (File.Exists(@"C:\AlraVik\Sessões Remotas\" + Info.Cliente + @"\impressos\" + impressora.Nome + @"\erro\" + file.Name))
+                                                {
+                                                    File.Delete(@"C:\AlraVik\Sessões Remotas\" + Info.Cliente + @"\impressos\" + impressora.Nome + @"\erro\" + file.Name);
+                                                }
                                                 Directory.Move(file.FullName, @"C:\AlraVik\Sessões Remotas\" + Info.Cliente + @"\impressos\" + impressora.Nome + @"\erro\" + file.Name); //Move arquivos com mais de 10min para a pasta erro
                                             }
                                             else
@@ -181,10 +187,15 @@ namespace VRemote_Client
                                                     // "N", so only the last page is dropped. For
                                                     // example, 3 pages keep 1 and 2. The trimmed copy
                                                     // gets the "processado_" prefix and the source file
-                                                    // is deleted.
+                                                    // is deleted. One page, or a count of 0, is printed
+                                                    // whole under the same prefix.
                                                     if (Int32.TryParse(GetNumPaginasPDF(file.FullName).ToString(), out int numPaginas) && numPaginas > 1)
                                                     {
                                                         DeletarNovaPagina(GetNumPaginasPDF(file.FullName).ToString(), file.FullName, path + "processado_" + file.Name);
+                                                    }
+                                                    else
+                                                    {
+                                                        File.Move(file.FullName, path + "processado_" + file.Name);
                                                     }
                                                     PrintPDF(impressora.ImprimirEm, impressoraPapel, path + "processado_" + file.Name, 1);
                                                     // Directory.Move throws if the target exists, so an
@@ -245,13 +256,14 @@ namespace VRemote_Client
                     string payloadId = HelperClass.DecodeJwtPayload(Info.Token);
                     var response = await HttpClientInstance.GetAsync($"acessos/{Info.Cpu}/{payloadId}");
                     // A 401 removes the stored token, shows login modally, then shuts the
-                    // application down.
+                    // application down without building the RDP file.
                     if (response.StatusCode == System.Net.HttpStatusCode.Unauthorized)
                     {
                         File.Delete(pathOnlineToken);
                         LoginWindow login = new(false);
                         login.ShowDialog();
                         Application.Current.Shutdown();
+                        return false;
                     }
                     else
                     {
@@ -284,6 +296,7 @@ namespace VRemote_Client
         /// </summary>
         public static void DeletarNovaPagina(string pageRange, string SourcePdfPath, string OutputPdfPath)
         {
+            iTextSharp.text.pdf.PdfReader reader = null;
             try
             {
                 List<int> lPagina = new List<int>();
@@ -321,7 +334,7 @@ namespace VRemote_Client
                 {
                     lPagina.Add(Convert.ToInt32(pageRange));
                 }
-                iTextSharp.text.pdf.PdfReader reader = new(SourcePdfPath);
+                reader = new(SourcePdfPath);
 
                 int[] pages = Enumerable.Range(1, reader.NumberOfPages).ToArray();
 
@@ -346,12 +359,17 @@ namespace VRemote_Client
                                         iTextSharp.text.pdf.PdfImportedPage page = pdfWriter.GetImportedPage(reader, p);
                                         int rotation = reader.GetPageRotation(p);
                                         // Imported pages do not carry their /Rotate entry. For 90
-                                        // and 270 the quarter-turn matrix (0,-1,1,0), shifted up
-                                        // by the rotated height, is applied. Other rotations are
-                                        // copied untransformed.
-                                        if (rotation == 90 || rotation == 270)
+                                        // the quarter-turn matrix (0,-1,1,0), shifted up by the
+                                        // rotated height, is applied, and for 270 its opposite
+                                        // (0,1,-1,0), shifted right by the rotated width. Other
+                                        // rotations are copied untransformed.
+                                        if (rotation == 90)
                                         {
                                             content.AddTemplate(page, 0, -1, 1, 0, 0, reader.GetPageSizeWithRotation(p).Height);
+                                        }
+                                        else if (rotation == 270)
+                                        {
+                                            content.AddTemplate(page, 0, 1, -1, 0, reader.GetPageSizeWithRotation(p).Width, 0);
                                         }
                                         else
                                         {
@@ -375,11 +393,12 @@ namespace VRemote_Client
             }
             catch (Exception ex)
             {
+                reader?.Close();
                 Config.SendLog("Erro deletar nova página", ex);
                 MessageBox.Show(ex.Message);
+                // The failure reaches the print loop, which keeps the source for the next pass.
+                throw;
             }
-            // This runs after the catch, so the source is deleted even when writing the trimmed
-            // copy failed.
             if (File.Exists(SourcePdfPath))
             {
                 File.Delete(SourcePdfPath);
@@ -507,7 +526,7 @@ namespace VRemote_Client
         {
             var config = $"full address:s:{host}:{port}\n" +
                 $"username:s:{username}\n" +
-                $"password 51:b:{Convert.ToBase64String(Encoding.Unicode.GetBytes(password))}\n" +
+                $"password 51:b:{CreateRDP.EncryptToRDP(password)}\n" +
                 "remoteapplicationmode:i:1\n" +
                 $"remoteapplicationprogram:s:{remoteAppPath}\n";
             string tempRdpFile = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString() + ".rdp");

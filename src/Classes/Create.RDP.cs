@@ -135,6 +135,8 @@ namespace VRemote_Client.Classes
 
             var byteArray = new byte[DataOut.cbData];
             Marshal.Copy(DataOut.pbData, byteArray, 0, DataOut.cbData);
+            Marshal.FreeHGlobal(DataIn.pbData);
+            DPAPI.LocalFree(DataOut.pbData);
 
             var cryptedPassword = BitConverter.ToString(byteArray).Replace("-", string.Empty);
 

@@ -24,6 +24,9 @@ namespace VRemote_Client.Classes
         [DllImport("crypt32.dll", SetLastError = true, CharSet = CharSet.Unicode)]
         public static extern bool CryptProtectData(ref DATA_BLOB pDataIn, string szDataDescr, ref DATA_BLOB pOptionalEntropy, IntPtr pvReserved, ref CRYPTPROTECT_PROMPTSTRUCT pPromptStruct, int dwFlags, ref DATA_BLOB pDataOut);
 
+        [DllImport("kernel32.dll")]
+        public static extern IntPtr LocalFree(IntPtr hMem);
+
         public static void InitPrompt(ref CRYPTPROTECT_PROMPTSTRUCT ps)
         {
             ps.cbSize = Marshal.SizeOf(typeof(CRYPTPROTECT_PROMPTSTRUCT));

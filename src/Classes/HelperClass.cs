@@ -16,7 +16,7 @@ namespace VRemote_Client.Classes
             string serverAddress = host;
             int serverPort = 12345;
 
-            TcpClient client = new TcpClient();
+            using TcpClient client = new TcpClient();
             client.Connect(serverAddress, serverPort);
 
             NetworkStream stream = client.GetStream();

@@ -18,7 +18,7 @@ namespace VRemote_Client.Classes
         public List<ImpressoraClass> Popular(List<ImpressoraClass> lImpressora, string cliente)
         {
             var impressorasInstaladas = System.Drawing.Printing.PrinterSettings.InstalledPrinters;
-            var server = new System.Printing.PrintServer();
+            using var server = new System.Printing.PrintServer();
 
             foreach (var imp in impressorasInstaladas)
             {

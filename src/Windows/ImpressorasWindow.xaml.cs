@@ -85,11 +85,18 @@ namespace VRemote_Client.Windows
             {
                 return;
             }
-            // The whole impressos tree is deleted recursively, including queued and old files of
-            // every printer. The selection is stored only as which folders exist.
+            // Only the folders of printers no longer selected are deleted, with their files, so
+            // queued and old files of selected printers stay. The selection is stored only as
+            // which folders exist.
             if (Directory.Exists(@"C:\AlraVik\Sessões Remotas\" + cliente + @"\impressos\"))
             {
-                Directory.Delete(@"C:\AlraVik\Sessões Remotas\" + cliente + @"\impressos\", true);
+                foreach (string pasta in Directory.GetDirectories(@"C:\AlraVik\Sessões Remotas\" + cliente + @"\impressos\"))
+                {
+                    if (!lImpressoraSelecionada.Contains(Path.GetFileName(pasta)))
+                    {
+                        Directory.Delete(pasta, true);
+                    }
+                }
             }
             foreach (string impressora in lImpressoraSelecionada)
             {
