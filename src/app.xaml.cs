@@ -61,7 +61,7 @@ namespace VRemote_Client
                     var response = await HttpClientInstance.GetAsync($"acessos/{Info.Cpu}");
                     if (response.IsSuccessStatusCode)
                     {
-                        Config.RodarConfiguracaoes();
+                        Config.RodarConfiguracoes();
                         await Config.UpdateClient(HelperClass.DecodeJwtPayload(token));
                         // Exactly four arguments means a shortcut launch: Args[1] is the product
                         // and Args[3] the client. Args[0] and Args[2] are not read.
@@ -468,24 +468,24 @@ namespace VRemote_Client
                         int height = (int)size.Height;
                         // PDF points divided by 0.72 give hundredths of an inch, the unit
                         // PaperSize uses. For example, A4 at 595 x 842 pt becomes 826 x 1169.
-                        var pointsToInch = width / 0.72f;
-                        var pointsAltura = height / 0.72f;
-                        Console.WriteLine("altura: {0}, largura {1}", pointsAltura.ToString(), pointsToInch.ToString());
+                        var larguraPapel = width / 0.72f;
+                        var alturaPapel = height / 0.72f;
+                        Console.WriteLine("altura: {0}, largura {1}", alturaPapel.ToString(), larguraPapel.ToString());
                         Console.WriteLine("Landscape é: {0}", printDoc.DefaultPageSettings.Landscape.ToString());
                         
                         
-                        Console.WriteLine("Width: {0}, Height: {1}", pointsToInch.ToString(), pointsAltura.ToString());
+                        Console.WriteLine("Width: {0}, Height: {1}", larguraPapel.ToString(), alturaPapel.ToString());
                         // Both sides over 760 and one over 1000 is treated as a full sheet and
                         // uses the chosen paper. Anything smaller, such as a narrow receipt, gets
                         // a custom paper of its exact size.
-                        if ((pointsToInch > 1000 && pointsAltura > 760) || (pointsAltura > 1000 && pointsToInch > 760))
+                        if ((larguraPapel > 1000 && alturaPapel > 760) || (alturaPapel > 1000 && larguraPapel > 760))
                         {
                             Console.WriteLine("Definido como A4");
                             printDoc.PrinterSettings = settings;
                             printDoc.DefaultPageSettings = pgSettings;
                             // Landscape only when the width is over 1000 and greater than the
                             // height. For example, 1169 x 826 prints landscape.
-                            if ((int)pointsToInch > 1000 && (int)pointsToInch > (int)pointsAltura)
+                            if ((int)larguraPapel > 1000 && (int)larguraPapel > (int)alturaPapel)
                             {
                                 printDoc.DefaultPageSettings.Landscape = true;
                                 Console.WriteLine("Landscape setado para true");
@@ -502,11 +502,11 @@ namespace VRemote_Client
                         else
                         {
                              printDoc.DefaultPageSettings.Margins = new Margins(0, 0, 0, 0);
-                             printDoc.DefaultPageSettings.PaperSize = new PaperSize("custom", (int)pointsToInch, (int)pointsAltura);
+                             printDoc.DefaultPageSettings.PaperSize = new PaperSize("custom", (int)larguraPapel, (int)alturaPapel);
                              Console.WriteLine("Definido como Custom");
                         }
-                        Console.WriteLine("Enviou para Impressor (polegada): tamanho {0}. {1}", ((int)pointsToInch).ToString(), ((int)pointsAltura).ToString());
-                        Console.WriteLine("Enviou para Impressor (mm) : tamanho {0}. {1}", ((int)pointsToInch * 0.0254).ToString(), ((int)pointsAltura * 0.0254).ToString());
+                        Console.WriteLine("Enviou para Impressor (polegada): tamanho {0}. {1}", ((int)larguraPapel).ToString(), ((int)alturaPapel).ToString());
+                        Console.WriteLine("Enviou para Impressor (mm) : tamanho {0}. {1}", ((int)larguraPapel * 0.0254).ToString(), ((int)alturaPapel * 0.0254).ToString());
                         Console.WriteLine("Pressione qualquer tecla para imprimir");
                         printDoc.Print();
                     }

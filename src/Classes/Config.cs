@@ -60,7 +60,7 @@ namespace VRemote_Client.Classes
             }
         }
 
-        public static void RodarConfiguracaoes()
+        public static void RodarConfiguracoes()
         {
             Directory.CreateDirectory(Path.GetDirectoryName(App.pathOnlineToken));
             Directory.CreateDirectory(@"C:\AlraVik\ICONS\");

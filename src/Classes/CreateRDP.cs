@@ -17,9 +17,9 @@ namespace VRemote_Client.Classes
         private readonly string RDPFolder = @"C:\AlraVik\Sessões Remotas\" + App.AcessoInfo.ClienteCodigo + @"\";
         private readonly string AutolacOnlineExecPath = @"C:\AlraVik\Autolac Online\VRemote_Client.exe";
 
-        public CreateRDP(string CodigoCleinte)
+        public CreateRDP(string codigoCliente)
         {
-            RDPFolder = @"C:\AlraVik\Sessões Remotas\" + CodigoCleinte + @"\";
+            RDPFolder = @"C:\AlraVik\Sessões Remotas\" + codigoCliente + @"\";
             if (!Directory.Exists(RDPFolder))
             {
                 Directory.CreateDirectory(RDPFolder);

@@ -63,8 +63,8 @@ namespace VRemote_Client.Windows
 
         private CheckBox GetCellCheckbox(DataGridRow row, int columnIndex)
         {
-            var cell = dataGridImpressoras.Columns[columnIndex];
-            var cellContent = cell.GetCellContent(row);
+            var column = dataGridImpressoras.Columns[columnIndex];
+            var cellContent = column.GetCellContent(row);
             return cellContent as CheckBox;
         }
 

@@ -40,7 +40,7 @@ namespace VRemote_Client.Windows
                 }
                 response.EnsureSuccessStatusCode();
                 string token = JsonConvert.DeserializeObject<Acesso>(await response.Content.ReadAsStringAsync()).token;
-                Config.RodarConfiguracaoes();
+                Config.RodarConfiguracoes();
                 HelperClass.EncryptFile(App.pathOnlineToken, token, App.Info.Cpu);
                 App.HttpClientInstance.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", token);
                 App.Info.Token = token;
