@@ -140,7 +140,7 @@ namespace VRemote_Client
                 // block it.
                 if (await CriarRDP().ConfigureAwait(false))
                 {
-                    Thread t = new(new ThreadStart(HelperClass.VerificarInternet));
+                    Thread t = new(HelperClass.VerificarInternet);
                     t.Start();
                     Process.Start(@"C:\AlraVik\Sessões Remotas\" + Info.Cliente + "\\" + Info.Produto + ".rdp");
                     // This polling loop never exits. It runs until the process ends.
@@ -189,9 +189,10 @@ namespace VRemote_Client
                                                     // gets the "processado_" prefix and the source file
                                                     // is deleted. One page, or a count of 0, is printed
                                                     // whole under the same prefix.
-                                                    if (Int32.TryParse(GetNumPaginasPDF(file.FullName).ToString(), out int numPaginas) && numPaginas > 1)
+                                                    int numPaginas = GetNumPaginasPDF(file.FullName);
+                                                    if (numPaginas > 1)
                                                     {
-                                                        DeletarNovaPagina(GetNumPaginasPDF(file.FullName).ToString(), file.FullName, path + "processado_" + file.Name);
+                                                        DeletarNovaPagina(numPaginas.ToString(), file.FullName, path + "processado_" + file.Name);
                                                     }
                                                     else
                                                     {
@@ -375,9 +376,6 @@ namespace VRemote_Client
                                         {
                                             content.AddTemplate(page, 1, 0, 0, 1, 0, 0);
                                         }
-                                        content = null;
-                                        page = null;
-                                        rotation = 0;
                                     }
                                 }
                                 memoryStream.CopyTo(fs);
@@ -386,7 +384,6 @@ namespace VRemote_Client
                             }
                         }
                     }
-                    lPagina = null;
                     reader.Close();
                     reader = null;
                 }
@@ -464,7 +461,6 @@ namespace VRemote_Client
                         // job.
                         SizeF size = document.PageSizes[0];
                         int width = (int)size.Width;
-                        size = document.PageSizes[0];
                         int height = (int)size.Height;
                         // PDF points divided by 0.72 give hundredths of an inch, the unit
                         // PaperSize uses. For example, A4 at 595 x 842 pt becomes 826 x 1169.

@@ -27,7 +27,7 @@ namespace VRemote_Client.Classes
 
             if (!Directory.Exists(iconFolder))
             {
-                Directory.CreateDirectory(@"C:\AlraVik\ICONS\");
+                Directory.CreateDirectory(iconFolder);
             }
         }
 
@@ -138,9 +138,7 @@ namespace VRemote_Client.Classes
             Marshal.FreeHGlobal(DataIn.pbData);
             DPAPI.LocalFree(DataOut.pbData);
 
-            var cryptedPassword = BitConverter.ToString(byteArray).Replace("-", string.Empty);
-
-            return cryptedPassword;
+            return BitConverter.ToString(byteArray).Replace("-", string.Empty);
         }
 
         public static void AppShortcutToDesktop(string produto, string linkDir, string linkIcon)

@@ -13,19 +13,16 @@ namespace VRemote_Client.Classes
     {
         public void LiberaIP(string host, int porta, string token)
         {
-            string serverAddress = host;
             int serverPort = 12345;
 
             using TcpClient client = new TcpClient();
-            client.Connect(serverAddress, serverPort);
+            client.Connect(host, serverPort);
 
             NetworkStream stream = client.GetStream();
-            int freePort = porta;
-            string tokenString = token;
 
             // Envia o token e a porta separadamente
-            byte[] tokenBytes = Encoding.UTF8.GetBytes(tokenString);
-            byte[] portBytes = BitConverter.GetBytes(freePort);
+            byte[] tokenBytes = Encoding.UTF8.GetBytes(token);
+            byte[] portBytes = BitConverter.GetBytes(porta);
             stream.Write(tokenBytes, 0, tokenBytes.Length);
             stream.Write(portBytes, 0, portBytes.Length);
 
@@ -101,8 +98,7 @@ namespace VRemote_Client.Classes
                 using (var srDecrypt = new StreamReader(csDecrypt))
                 {
                     // Read the entire decrypted content
-                    var content = srDecrypt.ReadToEnd();
-                    return content;
+                    return srDecrypt.ReadToEnd();
                 }
             }
         }

@@ -18,7 +18,7 @@ namespace VRemote_Client.Windows
         List<string> lImpressoraSelecionada = new();
         List<ImpressoraClass> lImpressora = new();
 
-        public ImpressorasWindow(string cliente, System.Collections.Generic.List<ImpressoraClass> lImpressoraReceive)
+        public ImpressorasWindow(string cliente, List<ImpressoraClass> lImpressoraReceive)
         {
             this.cliente = cliente;
             lImpressora = lImpressoraReceive;
